@@ -13,11 +13,11 @@ namespace Obdalin.Forms
     {
         public static readonly SMT01Client Instance = new SMT01Client();
 
-        private Obdalin.Applib.APSMT01.AppProxy smt04Proxy;
+        private Obdalin.Applib.APSMT01.AppProxy smt01Proxy;
 
         private SMT01Client()
         {
-            this.smt04Proxy = new AppProxy();
+            this.smt01Proxy = new AppProxy();
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Obdalin.Forms
             ClientParam.SendParam.AddLoadMethod(LoadMethod);
             ClientParam.SendParam.AddSqlWhere(SqlWhere);
             // IsSuccess is read after GetParam is replaced, so it reflects this reply only.
-            ClientParam.GetParam = smt04Proxy.GetDataH(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.GetDataH(ClientParam.SendParam);
             if (ClientParam.IsSuccess)
             {
                 // The reply carries the header rows under the same key the save call sends them
@@ -55,7 +55,7 @@ namespace Obdalin.Forms
         public ExchTable GetBrowH()
         {
             ClientParam.InitilizeParam();
-            ClientParam.GetParam = smt04Proxy.GetBrow(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.GetBrow(ClientParam.SendParam);
             ExchTable dataBrow = null;
             if (ClientParam.IsSuccess)
             {
@@ -77,7 +77,7 @@ namespace Obdalin.Forms
             bool result = false;
             ClientParam.InitilizeParam();
             ClientParam.SendParam["guid"] = guid;
-            ClientParam.GetParam = smt04Proxy.DeleteH(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.DeleteH(ClientParam.SendParam);
             if (ClientParam.IsSuccess)
             {
                 result = true;
@@ -97,7 +97,7 @@ namespace Obdalin.Forms
             bool result = false ;
             ClientParam.InitilizeParam();
             ClientParam.SendParam["messmt01h"] = dt;
-            ClientParam.GetParam = smt04Proxy.SaveDataH(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.SaveDataH(ClientParam.SendParam);
             if (ClientParam.IsSuccess)
             {
                 result = true;
@@ -121,7 +121,7 @@ namespace Obdalin.Forms
         {
             // Unlike the other calls, this reuses whatever SendParam is left from the previous
             // call without reinitialising it, and server errors are not shown here.
-            bool b_return = smt04Proxy.Import(ClientParam.SendParam, items);
+            bool b_return = smt01Proxy.Import(ClientParam.SendParam, items);
             return b_return;
         }
 
@@ -129,7 +129,7 @@ namespace Obdalin.Forms
         {
             // SendParam is not reinitialised here, so it carries the values of the previous call;
             // a false result is returned without showing an error.
-            bool b_return = smt04Proxy.Imported(ClientParam.SendParam, smt_list);
+            bool b_return = smt01Proxy.Imported(ClientParam.SendParam, smt_list);
             return b_return;
         }
 
@@ -152,7 +152,7 @@ namespace Obdalin.Forms
             // The detail lines are keyed by the value passed here, sent as MainKey.
             ClientParam.SendParam["MainKey"] = sc_prno;
             ClientParam.SendParam["LoadMethod"] = LoadMethod;
-            ClientParam.GetParam = smt04Proxy.GetDataD1(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.GetDataD1(ClientParam.SendParam);
             if (ClientParam.IsSuccess)
             {
                 dataExch = (ExchTable)ClientParam.GetParam["messmt01d1"];
@@ -172,7 +172,7 @@ namespace Obdalin.Forms
             bool result = false;
             ClientParam.InitilizeParam();
             ClientParam.SendParam["guid"] = guid;
-            ClientParam.GetParam = smt04Proxy.DeleteD1(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.DeleteD1(ClientParam.SendParam);
             if (ClientParam.IsSuccess)
             {
                 result = true;
@@ -192,7 +192,7 @@ namespace Obdalin.Forms
             bool result = false;
             ClientParam.InitilizeParam();
             ClientParam.SendParam["messmt01d1"] = dt;
-            ClientParam.GetParam = smt04Proxy.SaveDataD1(ClientParam.SendParam);
+            ClientParam.GetParam = smt01Proxy.SaveDataD1(ClientParam.SendParam);
             if (ClientParam.IsSuccess)
             {
                 result = true;

@@ -13,7 +13,7 @@ namespace Obdalin.Forms
     {
         public static readonly SMT01Client Instance = new SMT01Client();
 
-        private Obdalin.Applib.APSMT01.AppProxy smt01Proxy;
+        private AppProxy smt01Proxy;
 
         private SMT01Client()
         {

@@ -121,16 +121,14 @@ namespace Obdalin.Forms
         {
             // Unlike the other calls, this reuses whatever SendParam is left from the previous
             // call without reinitialising it, and server errors are not shown here.
-            bool b_return = smt01Proxy.Import(ClientParam.SendParam, items);
-            return b_return;
+            return smt01Proxy.Import(ClientParam.SendParam, items);
         }
 
         public bool Imported(string smt_list)
         {
             // SendParam is not reinitialised here, so it carries the values of the previous call;
             // a false result is returned without showing an error.
-            bool b_return = smt01Proxy.Imported(ClientParam.SendParam, smt_list);
-            return b_return;
+            return smt01Proxy.Imported(ClientParam.SendParam, smt_list);
         }
 
         /// <summary>
